@@ -174,12 +174,10 @@ public class FBEventHandler : MonoBehaviour
 
     public void ShowRewardedVideo()
     {
-        // Gated on is_Complete_Video, which nothing in this class sets to true; the load callback
-        // sets is_Available_RewardVideo.
-        if (is_Complete_Video)
+        if (is_Available_RewardVideo)
         {
             rewardedVideoAd.Show();
-            is_Complete_Video = false;
+            is_Available_RewardVideo = false;
             LoadRewardedVideo();
         }
     }

@@ -77,6 +77,21 @@ public class JobTests
     }
 
     [Fact]
+    public void RewardedVideo_ShowsOnlyALoadedVideo_AndLoadsTheNext()
+    {
+        Start();
+        Program.Act("Levelselectionprefab");
+        Program.Act("ShowRewardedVideo");
+        Assert.Equal(0, Count("shows V1"));
+
+        Program.Act("LoadRewardedVideo");
+        Program.Act("ShowRewardedVideo");
+
+        Assert.Equal(1, Count("shows V1"));
+        Assert.Equal(2, Count("RewardedVideo ad loaded."));
+    }
+
+    [Fact]
     public void HouseAd_WithoutInterstitial_ShowsCachesOpensStoreAndCloses()
     {
         Start(interIds: ",,");
