@@ -139,6 +139,10 @@ public class FBEventHandler : MonoBehaviour
         {
             interstitialAd.Dispose();
         }
+        if (rewardedVideoAd != null)
+        {
+            rewardedVideoAd.Dispose();
+        }
 
         Debug.Log("InterstitialAdTest was destroyed!");
     }

@@ -110,6 +110,7 @@ public class FullScreen_IntersController : MonoBehaviour
                 // broken file.
                 File.WriteAllBytes(Application.persistentDataPath + "/" + temp_addpackage + ReaderXMLController.instance.fullinters_linkKey + ".png", www.bytes);
             }
+            www.Dispose();
         }
     }
 

@@ -67,6 +67,7 @@ public class ReaderXMLController : MonoBehaviour
             }
             is_ParsingDone = true;
         }
+        www.Dispose();
     }
 
     /// <summary>

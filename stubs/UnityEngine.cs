@@ -201,6 +201,8 @@ namespace UnityEngine
                 error = e.Message;
             }
         }
+
+        public void Dispose() { }
     }
 
     // Signs in at once, and prints what is shown or reported.
