@@ -59,13 +59,13 @@ public class FullScreen_IntersController : MonoBehaviour
         {
             // Random.Range with ints excludes the upper bound, so a list of 3 yields index 0, 1 or
             // 2. An empty list would throw here.
-            temp_iconurl = string.Empty + ReaderXMLController.instance.FullInst_list[Random.Range(0, ReaderXMLController.instance.FullInst_list.Count)];
+            temp_iconurl = ReaderXMLController.instance.FullInst_list[Random.Range(0, ReaderXMLController.instance.FullInst_list.Count)];
             temp_addpackage = ReaderXMLController.instance.Get_package(temp_iconurl, ".");
             StartCoroutine("LoadSave_Icon_Routine");
         }
         else if(ReaderXMLController.instance.fullinters_firstload)
         {
-            temp_iconurl = string.Empty + ReaderXMLController.instance.FullInst_list[0];
+            temp_iconurl = ReaderXMLController.instance.FullInst_list[0];
             temp_addpackage = ReaderXMLController.instance.Get_package(temp_iconurl, ".");
             StartCoroutine("LoadSave_Icon_Routine");
         }
